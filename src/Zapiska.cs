@@ -1,0 +1,97 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Readable multi-page note: F opens and closes it, E and Q turn pages, while player shooting,
+/// movement and the pause menu are disabled.
+/// </summary>
+public class Zapiska : MonoBehaviour
+{   
+    public GameObject text2;
+    public GameObject zapiska;
+    public Image q;
+    public Image e;
+    bool z;
+    public NodeT[] Node;
+    int currentnode;
+    bool zz;
+    public AudioSource audioSource;
+    public AudioClip next,prev,entexi;
+    public Animator animator;
+    public GameObject player;
+    Ch_Shooting ch_s;
+    CH_movement ch_m;
+    public GameObject pausemenu;
+    protected virtual void OnTriggerEnter2D(Collider2D collider)
+        {
+            if ((bool)collider.GetComponent<CH_movement>()) {
+                z = true;
+                text2.GetComponent<Text>().text = "Нажмите F для взаимодействия"; };
+        }
+    /// <summary>
+    /// Leaving hides the note but does not re-enable the player components.
+    /// </summary>
+    protected virtual void OnTriggerExit2D(Collider2D collider)
+        {
+            if ((bool)collider.GetComponent<CH_movement>()) {
+                z = false;
+                zapiska.active = false;
+                text2.GetComponent<Text>().text = ""; };
+        }
+    void Start()
+    {   
+        ch_s = player.GetComponent<Ch_Shooting>();
+        ch_m = player.GetComponent<CH_movement>();
+    }
+
+    void changanim(string anim)
+    {
+        animator.Play(anim);
+    }
+    // Update is called once per frame
+    void Update()
+    {   
+        if (z && Input.GetKeyDown(KeyCode.F) && !zz) {
+            ch_s.enabled = false;
+            ch_m.enabled = false;
+            pausemenu.GetComponent<levels>().enabled = false;
+            zz = true;
+            audioSource.PlayOneShot(entexi);
+            changanim("redz");
+            zapiska.active = true;
+            zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text;
+            
+
+        } else if (z && Input.GetKeyDown(KeyCode.F) && zz) {
+            zz = false;
+            z = false;
+            changanim("extzap");
+            audioSource.PlayOneShot(entexi);
+            ch_s.enabled = true;
+            ch_m.enabled = true;
+            // Reset is delayed 0.5 s so the close animation can play before the note is hidden and
+            // its position restored.
+            Invoke("ext",0.5f);
+        };
+        if (z &&  Input.GetKeyDown(KeyCode.E) && currentnode<Node.Length -1) {currentnode++;
+          audioSource.PlayOneShot(next);
+          changanim("eclick");
+          zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text;
+        }
+        else if (z && Input.GetKeyDown(KeyCode.Q) && currentnode>0) {
+            currentnode--;
+            audioSource.PlayOneShot(prev);
+            changanim("qclick");
+            zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text; };
+        // Hides Q on the first page and E on the last; a single-page note hides only Q.
+        if (z && currentnode==0) {q.enabled = false;}
+        else if (z && currentnode == Node.Length -1)  {e.enabled = false;}
+        else {e.enabled = true;q.enabled = true;};
+        }
+    void ext()
+    {   
+        currentnode = 0;
+        zapiska.active = false;
+        zapiska.GetComponent<RectTransform>().localPosition = new Vector3(0f,0f);
+        pausemenu.GetComponent<levels>().enabled = true;
+    }
+}
