@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Entering with a Character shows the outside and the rain object when type_exit is set and hides
+/// Entering with the hero (CH_movement) shows the outside and the rain object when type_exit is set and hides
 /// both otherwise.
 /// </summary>
 public class TRIGGER : MonoBehaviour
@@ -24,7 +24,7 @@ public class TRIGGER : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        Character hero = collision.GetComponent<Character>();
+        CH_movement hero = collision.GetComponent<CH_movement>();
 
         if (hero && type_exit)
         {

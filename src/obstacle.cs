@@ -58,3 +58,13 @@ public class Obstacle : MonoBehaviour
 
     }
 }
+
+/// <summary>
+/// The barrel animator's states.
+/// </summary>
+public enum BOCHKASTATE
+{
+    first,
+    destr,
+    third
+}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Once a Character enters, spawns a drone every 5 seconds forever, 10 units up and right of the
+/// Once the hero (CH_movement) enters, spawns a drone every 5 seconds forever, 10 units up and right of the
 /// projector.
 /// </summary>
 public class projectorscript : MonoBehaviour
@@ -36,7 +36,7 @@ public class projectorscript : MonoBehaviour
 
     protected virtual void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.GetComponent<Character>()){
+        if (collision.GetComponent<CH_movement>()){
             sign = true;
             
         }

@@ -86,3 +86,14 @@ public class scrnfordeath : MonoBehaviour
         SceneManager.LoadScene(scene2);
     }
 }
+
+/// <summary>
+/// One death-screen line and its two answers.
+/// </summary>
+[System.Serializable]
+public class replics
+{
+    public string text;
+    public string var1;
+    public string var2;
+}

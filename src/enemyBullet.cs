@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component on enemies' bullets.
+/// </summary>
+public class enemyBullet : MonoBehaviour
+{
+}
