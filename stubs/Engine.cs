@@ -77,14 +77,15 @@ namespace UnityEngine
             {
                 fixedDebt -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                foreach (MonoBehaviour b in Running()) { Start(b); Call(b, "FixedUpdate"); }
+                foreach (MonoBehaviour b in Running()) { Start(b); if (Runs(b)) Call(b, "FixedUpdate"); }
                 Physics2D.Step(Time.fixedDeltaTime);
             }
             time += scaled;
             Time.deltaTime = (float)scaled;
-            foreach (MonoBehaviour b in Running()) { Start(b); Call(b, "Update"); }
+            foreach (MonoBehaviour b in Running()) { Start(b); if (Runs(b)) Call(b, "Update"); }
+            coroutines.RemoveAll(c => !c.owner);
             foreach (Coroutine c in coroutines.ToList())
-                if (!c.stopped && (c.realtime ? realtime + 1e-6 >= c.until : c.until > 0 ? time + 1e-6 >= c.until : frame > c.frame))
+                if (!c.stopped && c.owner && (c.realtime ? realtime + 1e-6 >= c.until : c.until > 0 ? time + 1e-6 >= c.until : frame > c.frame))
                     Advance(c);
             for (var due = NextInvoke(); due.owner != null; due = NextInvoke())
             {
@@ -110,9 +111,11 @@ namespace UnityEngine
         static List<MonoBehaviour> Running() =>
             Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.dead && b.enabled).ToList();
 
+        static bool Runs(MonoBehaviour b) => !b.dead && b.enabled && b.gameObject.activeInHierarchy;
+
         static void Start(MonoBehaviour b)
         {
-            if (b.started || b.dead || !b.enabled || !b.gameObject.activeInHierarchy) return;
+            if (b.started || !Runs(b)) return;
             b.started = true;
             Call(b, "Start");
         }
