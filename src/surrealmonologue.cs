@@ -53,7 +53,7 @@ private void CreateImage()
      i++;
     if (i<Node.Length)
     {
-        Invoke("CreateImage", Node[i].time);
+        Invoke("CreateImage", Node[i - 1].time);
         
     }
     else
