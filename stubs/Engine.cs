@@ -71,6 +71,7 @@ namespace UnityEngine
             AwakeAll();
             double scaled = FrameTime * Time.timeScale;
             realtime += FrameTime;
+            time += scaled;
             foreach (MonoBehaviour b in Running()) Start(b);
             fixedDebt += scaled;
             while (fixedDebt >= Time.fixedDeltaTime - 1e-9)
@@ -80,7 +81,6 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in Running()) { Start(b); if (Runs(b)) Call(b, "FixedUpdate"); }
                 Physics2D.Step(Time.fixedDeltaTime);
             }
-            time += scaled;
             Time.deltaTime = (float)scaled;
             foreach (MonoBehaviour b in Running()) { Start(b); if (Runs(b)) Call(b, "Update"); }
             coroutines.RemoveAll(c => !c.owner);
