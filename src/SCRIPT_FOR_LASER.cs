@@ -106,6 +106,7 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
                 sprite.flipX = direction.x < 0;
                 transform.rotation = Quaternion.Euler(0,0,current_angle);  
             }
+            else current_angle = transform.rotation.eulerAngles.z;
          }
 
         }
