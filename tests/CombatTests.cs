@@ -167,7 +167,7 @@ public class CombatTests : Host
 
         Engine.Wait(0.6f);
         Near(new Vector2(-20, 6), home.transform.position);
-        Engine.Step();
+        Engine.Step(2);
         Assert.Equal(360 - 1.2f, Z(home), 2);
         Vector3 p = home.transform.position;
         Engine.Step();
