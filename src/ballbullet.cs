@@ -23,16 +23,9 @@ public class ballbullet : MonoBehaviour
         // itself.
         if (heart && ball)
         {
-            if (Vector3.Distance(heart.GetComponent<RectTransform>().localPosition, playerr.GetComponent<RectTransform>().localPosition) < Vector3.Distance(ball.GetComponent<RectTransform>().localPosition, playerr.GetComponent<RectTransform>().localPosition))
-            {
-                heart = heart;
-            }
-            else
-            {
-                // The tag lookup above returns an arbitrary ball, so the nearest one to the player
-                // is searched for and stored in heart.
-                findnearestball();
-            }
+            // The tag lookup above returns an arbitrary ball, so the nearest one to the player is
+            // searched for, starting from the heart's distance; the nearer of the two ends in heart.
+            findnearestball();
             moveball = true;
         }
         else if (heart && !ball)
@@ -54,9 +47,9 @@ public class ballbullet : MonoBehaviour
     private void findnearestball()
     {
         var balls = GameObject.FindGameObjectsWithTag("molbball");
-        // Balls farther than 1000 units from the player are never chosen; if none is closer, heart
-        // keeps whatever it held before.
-        var mindist = 1000f;
+        // Balls no nearer than the heart (or 1000 units with no heart) are never chosen; if none is
+        // closer, heart keeps whatever it held before.
+        var mindist = heart ? Vector3.Distance(playerr.GetComponent<RectTransform>().localPosition, heart.GetComponent<RectTransform>().localPosition) : 1000f;
         foreach (GameObject anyball in balls)
         {
             if (Vector3.Distance(playerr.GetComponent<RectTransform>().localPosition, anyball.GetComponent<RectTransform>().localPosition) < mindist)

@@ -86,7 +86,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToList())
                 if (!c.stopped && (c.realtime ? realtime + 1e-6 >= c.until : c.until > 0 ? time + 1e-6 >= c.until : frame > c.frame))
                     Advance(c);
-            for (var due = NextInvoke(); due.owner != null; due = NextInvoke())
+            for (var due = NextInvoke(); due.owner is not null; due = NextInvoke())
             {
                 invokes.Remove(due);
                 if (due.owner) Call(due.owner, due.name, true);
