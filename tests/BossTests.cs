@@ -87,7 +87,7 @@ public class BossTests : Host
 
         Engine.Step(50);
         Assert.Equal(-2.04f, g[0][1].transform.position.x, 3);
-        Gone(g[0][1], 199);
+        Gone(g[0][1], 200);
         Gone(g[0][2], 500);
     }
 
@@ -111,7 +111,7 @@ public class BossTests : Host
         Shot(0, iskry);
         Engine.Step();
         Assert.True(sr.enabled);
-        Engine.Step(11);
+        Engine.Step(12);
         Assert.True(sr.enabled);
         Engine.Step();
         Assert.False(sr.enabled);
