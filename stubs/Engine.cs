@@ -240,7 +240,7 @@ namespace UnityEngine
         public static float time => (float)Engine.time;
     }
 
-    public enum KeyCode { None, A, D, E, F, P, Q, S, W, Space, Escape, Tab, F3, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0 }
+    public enum KeyCode { A, D, E, F, P, Q, S, W, Space, Escape, Tab, F3, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0 }
 
     public static class Input
     {

@@ -103,7 +103,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         public GameObject(string name = "GameObject")
         {

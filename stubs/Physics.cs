@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
     public class Rigidbody2D : Component
@@ -14,15 +14,14 @@ namespace UnityEngine
         RigidbodyType2D type;
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
-        public float mass { get; set; } = 1;
         public Vector2 position => transform.position;
         public RigidbodyType2D bodyType
         {
             get => type;
             set { type = value; if (value == RigidbodyType2D.Static) { velocity = Vector2.zero; angularVelocity = 0; } }
         }
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            velocity += force * ((mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime) / mass);
+        /// <summary>An impulse on a body of mass 1.</summary>
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force;
     }
 
     public class Collider2D : Behaviour
@@ -43,13 +42,12 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = new Vector2(1, 1);
-        public Vector2 offset { get; set; }
         internal override (Vector2 min, Vector2 max) Box
         {
             get
             {
                 Vector3 s = transform.lossyScale;
-                Vector2 c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y);
+                Vector2 c = transform.position;
                 Vector2 half = new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
                 return (c - half, c + half);
             }

@@ -70,7 +70,7 @@ namespace UnityEngine
     /// <summary>An orthographic camera looking along +z.</summary>
     public class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 5;
+        const float orthographicSize = 5;
         public static Camera main => Engine.Live().Where(g => g.tag == "MainCamera")
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
