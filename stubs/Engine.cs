@@ -85,7 +85,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Running()) { Start(b); if (Runs(b)) Call(b, "Update"); }
             coroutines.RemoveAll(c => !c.owner);
             foreach (Coroutine c in coroutines.ToList())
-                if (!c.stopped && c.owner && (c.realtime ? realtime + 1e-6 >= c.until : c.until > 0 ? time + 1e-6 >= c.until : frame > c.frame))
+                if (!c.stopped && (c.realtime ? realtime + 1e-6 >= c.until : c.until > 0 ? time + 1e-6 >= c.until : frame > c.frame))
                     Advance(c);
             for (var due = NextInvoke(); due.owner is not null; due = NextInvoke())
             {
@@ -109,7 +109,7 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.prefab && !g.dead && g.activeInHierarchy).ToList();
 
         static List<MonoBehaviour> Running() =>
-            Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.dead && b.enabled).ToList();
+            Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
         static bool Runs(MonoBehaviour b) => !b.dead && b.enabled && b.gameObject.activeInHierarchy;
 
