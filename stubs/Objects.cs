@@ -71,15 +71,16 @@ namespace UnityEngine
 
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
-            for (Type ty = from.GetType(); ty != typeof(Component) && ty != null; ty = ty.BaseType)
+            for (Type ty = from.GetType(); ty != typeof(Component); ty = ty.BaseType)
+            {
+                // Transforms are cloned with the tree; a behaviour's lifecycle flags start afresh.
+                if (ty == typeof(Transform) || ty == typeof(MonoBehaviour)) continue;
+                // Unity copies what it serialises: public and [SerializeField] fields of scripts, all state of its own parts.
+                bool engine = ty.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    // Unity copies what it serialises: public and [SerializeField] fields of scripts, all state of its own parts.
-                    bool engine = ty.Assembly == typeof(Object).Assembly;
-                    if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (ty == typeof(Transform) || ty == typeof(MonoBehaviour)) continue;
-                    f.SetValue(to, Remap(f.GetValue(from), map));
-                }
+                    if (engine || f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)
+                        f.SetValue(to, Remap(f.GetValue(from), map));
+            }
         }
 
         static object Remap(object v, Dictionary<Object, Object> map)
@@ -194,13 +195,12 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        internal Transform parent_;
         internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent { get => parent_; internal set => parent_ = value; }
+        public Transform parent { get; internal set; }
 
         internal Vector3 lossyScale => parent == null ? localScale : Mul(parent.lossyScale, localScale);
         static Vector3 Mul(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
