@@ -7,7 +7,6 @@ public class DialogueTests : Host
 {
     static NodeT N(string t, bool hero = false, float time = 0) => new NodeT { Text = t, MainHero = hero, time = time };
     static GameObject L(bool on = true) { GameObject g = Label().gameObject; g.SetActive(on); return g; }
-    static GameObject Off() { GameObject g = Obj(); g.SetActive(false); return g; }
     static string T(GameObject g) => g.GetComponent<Text>().text;
     static AudioSource A() => New<AudioSource>();
     static T Zone<T>() where T : Component { var t = New<T>("zone"); Box(t.gameObject, 2); return t; }

@@ -23,6 +23,14 @@ public abstract class Host
     protected static T New<T>(string name = "obj", GameObject parent = null, string tag = null) where T : Component =>
         Obj(name, parent, tag).AddComponent<T>();
 
+    /// <summary>An object that starts hidden, as panels do.</summary>
+    protected static GameObject Off(string name = "obj", GameObject parent = null)
+    {
+        GameObject g = Obj(name, parent);
+        g.SetActive(false);
+        return g;
+    }
+
     /// <summary>A text element, as UI panels and prompts hold.</summary>
     protected static Text Label(string name = "text", GameObject parent = null, string tag = null) => New<Text>(name, parent, tag);
 

@@ -13,13 +13,6 @@ public class TriggerTests : Host
         Engine.Step();
     }
 
-    static GameObject Off(string name = "obj", GameObject parent = null)
-    {
-        GameObject g = Obj(name, parent);
-        g.SetActive(false);
-        return g;
-    }
-
     static T Zone<T>(float x = 0) where T : MonoBehaviour
     {
         var z = New<T>("zone");
