@@ -40,8 +40,8 @@ public class ibarruryplacer : MonoBehaviour
                 spawn2();
                 if (spawnedChunks.Count > 2)
                 {
-                    Destroy(spawnedChunks[0].gameObject);
-                    spawnedChunks.RemoveAt(0);
+                    Destroy(spawnedChunks[spawnedChunks.Count - 1].gameObject);
+                    spawnedChunks.RemoveAt(spawnedChunks.Count - 1);
                 }
             }
         }
@@ -79,15 +79,16 @@ public class ibarruryplacer : MonoBehaviour
     void spawn2()
     {
         ibarruryloader chunk = Instantiate(chunkPrefab);
-        // Backward chunks are placed so their End meets the Begin of the last chunk in the list.
-        chunk.transform.position = spawnedChunks[spawnedChunks.Count - 1].Begin.position - chunk.End.localPosition * 6;
+        // Backward chunks are placed so their End meets the Begin of the first chunk in the list,
+        // and go to the list's front; the far chunk at its end is then the one dropped.
+        chunk.transform.position = spawnedChunks[0].Begin.position - chunk.End.localPosition * 6;
         chunk.transform.SetParent(lvl);
         chunk.transform.localScale = new Vector3(1, 1, 0);
-        spawnedChunks.Add(chunk);
+        spawnedChunks.Insert(0, chunk);
         // Every backward chunk carries one ammo pickup 1 unit above its end, parented so it is
         // destroyed with the chunk.
         Component am = Instantiate(ammo);
-        am.transform.position = new Vector2(spawnedChunks[spawnedChunks.Count - 1].End.position.x, spawnedChunks[spawnedChunks.Count - 1].End.position.y + 1);
+        am.transform.position = new Vector2(spawnedChunks[0].End.position.x, spawnedChunks[0].End.position.y + 1);
         am.transform.SetParent(chunk.transform);
     }
 }

@@ -234,22 +234,34 @@ public class LevelTests : Host
         pl.edge = Engine.Prefab(C("edge"));
         pl.ammo = Engine.Prefab(New<AMMO>("ammo", tag: "am"));
 
+        ibarruryloader first = pl.FirstChunk;
+        float[] Ammo() => GameObject.FindGameObjectsWithTag("am").Select(a => a.transform.position.x).OrderBy(x => x).ToArray();
         h.position = new Vector3(-30, 0);
-        Engine.Step();
+        Engine.Step(2);
         Assert.Equal(new[] { -180f, -60f }, Begins("c"));
+        Assert.True(first);
         Transform am = GameObject.FindGameObjectWithTag("am").transform;
         Assert.Equal(new Vector3(-60, 1), am.position);
         Assert.Equal(-180, am.parent.GetComponent<ibarruryloader>().Begin.position.x);
 
+        h.position = new Vector3(-160, 0);
+        Engine.Step(2);
+        Assert.Equal(new[] { -300f, -180f }, Begins("c"));
+        Assert.False(first);
+        Assert.Equal(new[] { -180f, -60f }, Ammo());
+
         h.position = new Vector3(150, 0);
         Engine.Step(4);
         Assert.Equal(new[] { 60f, 180f }, Begins("c"));
-        Assert.False(am);
+        Assert.Empty(Ammo());
 
+        h.position = new Vector3(90, 0);
+        Engine.Step();
         pl.ded = true;
         Engine.Step(2);
-        Assert.Equal(new[] { 300f }, Begins("bld"));
-        Assert.Equal(new[] { -60f }, Begins("edge"));
+        Assert.Equal(new[] { -60f, 60f }, Begins("c"));
+        Assert.Equal(new[] { 180f }, Begins("bld"));
+        Assert.Equal(new[] { -180f }, Begins("edge"));
         Assert.False(pl.enabled);
     }
 }
