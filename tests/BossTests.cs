@@ -34,8 +34,6 @@ public class BossTests : Host
 
     static void Gone(Object o, int n) { Engine.Step(n - 1); Assert.True(o); Engine.Step(); Assert.False(o); }
 
-    static GameObject[] Tagged(string t) => GameObject.FindGameObjectsWithTag(t);
-
     static void Until(System.Func<bool> c) { for (int i = 0; !c(); i++) { Assert.True(i < 500); Engine.Step(); } }
 
     molbplayer Mini()

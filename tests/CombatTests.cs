@@ -8,7 +8,6 @@ public class CombatTests : Host
     static void Set(object o, string f, object v) => o.GetType().GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, v);
     static GameObject Pre(string name, string tag = "Untagged") => Engine.Prefab(Obj(name, tag: tag));
     static GameObject Res(string name, string tag = "Untagged") { GameObject g = Obj(name, tag: tag); Engine.AddResource(name, g); return g; }
-    static GameObject[] All(string tag) => GameObject.FindGameObjectsWithTag(tag);
     static float Z(Component c) => c.transform.rotation.eulerAngles.z;
     static T At<T>(float x, float y, float size = 1) where T : Component
     {
@@ -81,7 +80,7 @@ public class CombatTests : Host
         GameObject wreck = GameObject.FindGameObjectWithTag("W");
         var rb = wreck.transform.Find("part1").GetComponent<Rigidbody2D>();
         Assert.Equal((0f, 0.6f, 400f), (rb.velocity.x, rb.velocity.y, rb.angularVelocity));
-        Assert.Single(All("ammo"));
+        Assert.Single(Tagged("ammo"));
 
         box c2 = Crate(3);
         var door = At<DVER>(0, 3);
@@ -89,8 +88,8 @@ public class CombatTests : Host
         At<Vzriv_rocket>(0, 3);
         Engine.Step(2);
         Assert.False(c2 || door);
-        Assert.Equal(2, All("W").Length);
-        Assert.Single(All("ammo"));
+        Assert.Equal(2, Tagged("W").Length);
+        Assert.Single(Tagged("ammo"));
         Engine.Wait(10);
         Assert.False(wreck);
 
@@ -119,7 +118,7 @@ public class CombatTests : Host
         Fire(pre, 0, 12);
         Assert.False(l.enabled || r.projector);
         Assert.Same(r.gray, l.blink.sprite);
-        Assert.Single(All("SDP"));
+        Assert.Single(Tagged("SDP"));
     }
 
     [Fact]
@@ -150,14 +149,14 @@ public class CombatTests : Host
         home.directable = true;
         Engine.Step(10);
         Assert.Equal(1f, rs[0].transform.position.x, 3);
-        Assert.Equal(4, All("see").Length);
+        Assert.Equal(4, Tagged("see").Length);
 
         Engine.Step(15);
         Assert.False(rs[0] || rs[1] || rs[2]);
-        Assert.Single(All("see"));
-        GameObject[] booms = All("boom");
+        Assert.Single(Tagged("see"));
+        GameObject[] booms = Tagged("boom");
         foreach (float y in new[] { 0f, 5, 10 }) Assert.Contains(booms, b => b.transform.position.y == y && b.transform.position.x > 2);
-        Assert.NotEmpty(All("smoke"));
+        Assert.NotEmpty(Tagged("smoke"));
         Assert.Equal(Vector2.zero, target.velocity);
         Engine.Step(5);
         Vector2 away = target.position - (Vector2)booms.First(b => b.transform.position.y == 0).transform.position;
@@ -241,11 +240,11 @@ public class CombatTests : Host
         Assert.Equal(1, h1.bullets);
         Engine.Step(3);
         Assert.Equal(0, h1.bullets);
-        Assert.Equal(3, All("B").Length);
+        Assert.Equal(3, Tagged("B").Length);
         Engine.Step(3);
-        Assert.Single(All("box"));
+        Assert.Single(Tagged("box"));
         Engine.Step();
-        Assert.Equal(2, All("box").Length);
+        Assert.Equal(2, Tagged("box").Length);
         h1.bullets = 3;
         Engine.Step(10);
         Assert.Equal(3, h1.bullets);

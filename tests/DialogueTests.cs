@@ -169,7 +169,7 @@ public class DialogueTests : Host
             new Imageparameters { message = "ab", width = 10, height = 20, font = 12, time = 1 },
             new Imageparameters { message = "c", time = 2 }
         };
-        int Count() => GameObject.FindGameObjectsWithTag("bubble").Length;
+        int Count() => Tagged("bubble").Length;
         Touch(h);
         Assert.True(s.canvasforparent.activeSelf);
         GameObject g = GameObject.FindGameObjectWithTag("bubble");

@@ -24,8 +24,6 @@ public class HeroTests : Host
         return h;
     }
 
-    static int N(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
-
     static Bullet Shot()
     {
         Engine.Tap(KeyCode.Mouse0);
@@ -52,7 +50,7 @@ public class HeroTests : Host
         Assert.True(lv.pan.activeSelf && Time.timeScale == 0 && !m.enabled && !s.enabled);
         Engine.Tap(KeyCode.Tab);
         Engine.Tap(KeyCode.Mouse0);
-        Assert.True(!lv.wm.activeSelf && N("bullet") == 0);
+        Assert.True(!lv.wm.activeSelf && Tagged("bullet").Length == 0);
         Engine.Tap(KeyCode.Escape);
         Assert.True(!lv.pan.activeSelf && Time.timeScale == 1 && m.enabled && s.enabled);
 
@@ -200,7 +198,7 @@ public class HeroTests : Host
         Assert.Equal(new Vector3(2, 2, 0), gun.prizel.transform.position);
 
         Bullet b = Shot();
-        Assert.True(N("bullet") == 1 && b.Parent == h.gameObject);
+        Assert.True(Tagged("bullet").Length == 1 && b.Parent == h.gameObject);
         Engine.Wait(0.9f);
         Assert.True(b && b.transform.position.x > 10 && b.transform.position.x == b.transform.position.y);
         Engine.Wait(0.2f);
@@ -219,21 +217,21 @@ public class HeroTests : Host
         var block = t.AddComponent<Bullet_block>();
         b = Shot();
         Engine.Wait(0.4f);
-        Assert.True(!b && N("iskry") == 1 && N("sled") == 1);
+        Assert.True(!b && Tagged("iskry").Length == 1 && Tagged("sled").Length == 1);
         Object.Destroy(block);
         var unit = t.AddComponent<Unit>();
         b = Shot();
         Engine.Wait(0.4f);
-        Assert.True(!b && N("iskry") == 2);
+        Assert.True(!b && Tagged("iskry").Length == 2);
         gun.gunchange(4);
         b = Shot();
         Engine.Wait(0.4f);
-        Assert.True(b && N("iskry") == 2);
+        Assert.True(b && Tagged("iskry").Length == 2);
         Engine.Wait(1);
         Object.Destroy(unit);
         t.AddComponent<Enemy>();
         b = Shot();
         Engine.Wait(0.4f);
-        Assert.True(!b && N("krov") == 1 && N("sled") == 1);
+        Assert.True(!b && Tagged("krov").Length == 1 && Tagged("sled").Length == 1);
     }
 }

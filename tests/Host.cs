@@ -31,6 +31,9 @@ public abstract class Host
         return g;
     }
 
+    /// <summary>The live objects with the tag.</summary>
+    protected static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
+
     /// <summary>A text element, as UI panels and prompts hold.</summary>
     protected static Text Label(string name = "text", GameObject parent = null, string tag = null) => New<Text>(name, parent, tag);
 

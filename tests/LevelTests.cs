@@ -118,7 +118,7 @@ public class LevelTests : Host
 
         car.transform.position = f.transform.position;
         Engine.Step();
-        GameObject[] b = GameObject.FindGameObjectsWithTag("br");
+        GameObject[] b = Tagged("br");
         Assert.Single(b);
         Assert.False(f);
         Assert.Equal(5, b[0].layer);
@@ -194,7 +194,7 @@ public class LevelTests : Host
         return (T)c;
     }
 
-    static float[] Begins(string tag) => GameObject.FindGameObjectsWithTag(tag)
+    static float[] Begins(string tag) => Tagged(tag)
         .Select(g => (float)((dynamic)g.GetComponent<MonoBehaviour>()).Begin.position.x).OrderBy(x => x).ToArray();
 
     [Fact]
@@ -235,7 +235,7 @@ public class LevelTests : Host
         pl.ammo = Engine.Prefab(New<AMMO>("ammo", tag: "am"));
 
         ibarruryloader first = pl.FirstChunk;
-        float[] Ammo() => GameObject.FindGameObjectsWithTag("am").Select(a => a.transform.position.x).OrderBy(x => x).ToArray();
+        float[] Ammo() => Tagged("am").Select(a => a.transform.position.x).OrderBy(x => x).ToArray();
         h.position = new Vector3(-30, 0);
         Engine.Step(2);
         Assert.Equal(new[] { -180f, -60f }, Begins("c"));

@@ -226,14 +226,14 @@ public class TriggerTests : Host
         CH_movement hero = Hero(20);
         Zone<projectorscript>(3);
         Engine.Wait(6);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("drone"));
+        Assert.Empty(Tagged("drone"));
         Move(hero, 3);
         Engine.Wait(4.9f);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("drone"));
+        Assert.Empty(Tagged("drone"));
         Engine.Wait(0.1f);
-        GameObject[] drones = GameObject.FindGameObjectsWithTag("drone");
+        GameObject[] drones = Tagged("drone");
         Assert.Equal(new Vector3(13, 10, 0), Assert.Single(drones).transform.position);
         Engine.Wait(5);
-        Assert.Equal(2, GameObject.FindGameObjectsWithTag("drone").Length);
+        Assert.Equal(2, Tagged("drone").Length);
     }
 }
