@@ -319,12 +319,12 @@ namespace UnityEngine.SceneManagement
             buildIndex = Engine.activeScene,
             name = Engine.activeScene >= 0 ? Engine.scenes[Engine.activeScene].name : ""
         };
-        public static void LoadScene(string name)
+        static int Index(string name)
         {
             int i = Engine.scenes.FindIndex(s => s.name == name);
-            if (i < 0) throw new ArgumentException($"Scene '{name}' couldn't be loaded because it has not been added to the build settings.");
-            Engine.pendingScene = i;
+            return i >= 0 ? i : throw new ArgumentException($"Scene '{name}' couldn't be loaded because it has not been added to the build settings.");
         }
+        public static void LoadScene(string name) => Engine.pendingScene = Index(name);
         public static void LoadScene(int index)
         {
             if (index < 0 || index >= Engine.scenes.Count) throw new ArgumentException($"Scene with build index {index} couldn't be loaded.");
@@ -332,9 +332,7 @@ namespace UnityEngine.SceneManagement
         }
         public static AsyncOperation LoadSceneAsync(string name)
         {
-            int i = Engine.scenes.FindIndex(s => s.name == name);
-            if (i < 0) throw new ArgumentException($"Scene '{name}' couldn't be loaded because it has not been added to the build settings.");
-            var op = new AsyncOperation { scene = i };
+            var op = new AsyncOperation { scene = Index(name) };
             Engine.loads.Add(op);
             return op;
         }
