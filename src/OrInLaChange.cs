@@ -36,7 +36,7 @@ public class OrInLaChange : MonoBehaviour
         // The lines must run from top, l1, to bottom, l5; below l5 the order is left as it was.
         if (y > y1)
         {
-            changeOrder(-12 * 4);
+            changeOrder(-58);
         }
         else if (y > y2)
             changeOrder(-12 * 4);

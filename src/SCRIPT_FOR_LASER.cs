@@ -66,10 +66,10 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
     
                 }
              // Turns angular_speed degrees per physics step, e.g. 1.2 × 50 = 60 degrees per second
-             // at the default step; a 1-degree dead zone stops jitter.
-             if (Mathf.Abs(angle-current_angle) > 1 && !isDirectable) 
+             // at the default step, the short way; a 1-degree dead zone stops jitter.
+             if (Mathf.Abs(Mathf.DeltaAngle(current_angle, angle)) > 1 && !isDirectable) 
             {
-                if (current_angle < angle)
+                if (Mathf.DeltaAngle(current_angle, angle) > 0)
                 {
                     current_angle += angular_speed;
                     
@@ -82,6 +82,11 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
                 
             }
             
+        }
+        else
+        {
+            projector.SetActive(false);
+            blink.sprite = blue;
         }
         }
         else
@@ -108,6 +113,7 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
             }
             else current_angle = transform.rotation.eulerAngles.z;
          }
+            else projector.SetActive(false);
 
         }
         // Applied every step, so the last angle holds even out of range or outside the limit.

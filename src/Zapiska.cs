@@ -68,23 +68,25 @@ public class Zapiska : MonoBehaviour
             audioSource.PlayOneShot(entexi);
             ch_s.enabled = true;
             ch_m.enabled = true;
+            text2.GetComponent<Text>().text = "";
             // Reset is delayed 0.5 s so the close animation can play before the note is hidden and
             // its position restored.
             Invoke("ext",0.5f);
         };
-        if (z &&  Input.GetKeyDown(KeyCode.E) && currentnode<Node.Length -1) {currentnode++;
+        if (z && zz && Input.GetKeyDown(KeyCode.E) && currentnode<Node.Length -1) {currentnode++;
           audioSource.PlayOneShot(next);
           changanim("eclick");
           zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text;
         }
-        else if (z && Input.GetKeyDown(KeyCode.Q) && currentnode>0) {
+        else if (z && zz && Input.GetKeyDown(KeyCode.Q) && currentnode>0) {
             currentnode--;
             audioSource.PlayOneShot(prev);
             changanim("qclick");
             zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text; };
-        // Hides Q on the first page and E on the last; a single-page note hides only Q.
-        if (z && currentnode==0) {q.enabled = false;}
-        else if (z && currentnode == Node.Length -1)  {e.enabled = false;}
+        // Hides Q on the first page and E on the last, showing the other; a single-page note hides
+        // only Q.
+        if (z && currentnode==0) {q.enabled = false;e.enabled = true;}
+        else if (z && currentnode == Node.Length -1)  {e.enabled = false;q.enabled = true;}
         else {e.enabled = true;q.enabled = true;};
         }
     void ext()

@@ -49,12 +49,14 @@ public class ballbullet : MonoBehaviour
         var balls = GameObject.FindGameObjectsWithTag("molbball");
         // Balls no nearer than the heart (or 1000 units with no heart) are never chosen; if none is
         // closer, heart keeps whatever it held before.
-        var mindist = heart ? Vector3.Distance(playerr.GetComponent<RectTransform>().localPosition, heart.GetComponent<RectTransform>().localPosition) : 1000f;
+        // The player may ride a platform, so its position is taken into the shot's parent space.
+        var playerpos = bulletball.transform.parent.InverseTransformPoint(playerr.transform.position);
+        var mindist = heart ? Vector3.Distance(playerpos, heart.GetComponent<RectTransform>().localPosition) : 1000f;
         foreach (GameObject anyball in balls)
         {
-            if (Vector3.Distance(playerr.GetComponent<RectTransform>().localPosition, anyball.GetComponent<RectTransform>().localPosition) < mindist)
+            if (Vector3.Distance(playerpos, anyball.GetComponent<RectTransform>().localPosition) < mindist)
             {
-                mindist = Vector3.Distance(playerr.GetComponent<RectTransform>().localPosition, anyball.GetComponent<RectTransform>().localPosition);
+                mindist = Vector3.Distance(playerpos, anyball.GetComponent<RectTransform>().localPosition);
                 heart = anyball;
             }
         }

@@ -165,6 +165,8 @@ public class cutscenewithpics : MonoBehaviour
                 fieldoftext.GetComponent<Text>().text = "";
                 bute.SetActive(false);
                 StartCoroutine(AsyncLoad(nextscene));
+                // Update stops here, so the key pressed at the loading prompt only lets the scene in.
+                enabled = false;
 
             }
             else

@@ -71,6 +71,8 @@ public class debug : MonoBehaviour
         // If the scene is missing the field shows "error" for 0.7 seconds, then clears.
         try
         {
+            // LoadScene only logs a missing scene, so it is checked here to reach the catch.
+            if (!Application.CanStreamedLevelBeLoaded(input.text)) throw new System.ArgumentException(input.text);
             SceneManager.LoadScene(input.text);
         }
         catch

@@ -75,10 +75,10 @@ public class firstmmet : MonoBehaviour
     }
     private void Update()
     {
-        // Nothing blocks a second F press, so holding the zone and pressing again starts another
-        // load coroutine.
+        // Cleared first so a second F press cannot start another load.
         if (z && Input.GetKeyDown(KeyCode.F))
         {
+            z = false;
             nextlevel();
         }
     }

@@ -15,13 +15,12 @@ public class ibarrurysword : MonoBehaviour
         if (bulletl)
         {
             shield.GetComponent <shieldibarrury>().show = true;
-            // rb is set only in rotatingsword, so a bullet hit before that call finds rb null.
             rb.angularVelocity = 0;
         }
     }
     private void Start()
     {
-        
+        rb = this.gameObject.GetComponent<Rigidbody2D>();
     }
     /// <summary>
     /// Hides the shield and starts a spin of 180 degrees per second.

@@ -46,11 +46,11 @@ public class laserminigame : MonoBehaviour
         // one; the first tracks the player's y, the second the player's x.
         if (laser.GetComponent<RectTransform>().localRotation.z == 0)
         {
-            laser.GetComponent<RectTransform>().localPosition = new Vector3(laser.GetComponent<RectTransform>().localPosition.x, player.GetComponent<RectTransform>().localPosition.y ,0);
+            laser.GetComponent<RectTransform>().localPosition = new Vector3(laser.GetComponent<RectTransform>().localPosition.x, laser.transform.parent.InverseTransformPoint(player.transform.position).y ,0);
         }
         if (laser.GetComponent<RectTransform>().localRotation.z > 0)
         {
-            laser.GetComponent<RectTransform>().localPosition = new Vector3(player.GetComponent<RectTransform>().localPosition.x, laser.GetComponent<RectTransform>().localPosition.y ,0);
+            laser.GetComponent<RectTransform>().localPosition = new Vector3(laser.transform.parent.InverseTransformPoint(player.transform.position).x, laser.GetComponent<RectTransform>().localPosition.y ,0);
         }
     }
     void startinv()

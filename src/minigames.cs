@@ -91,7 +91,6 @@ public class minigames : MonoBehaviour
 	}
 	private void continuegame()
 	{
-		StartCoroutine(writingLORD());
 		// Teeth and platforms do not remove themselves, so they are cleared by tag at every stage
 		// change.
 		if (GameObject.FindGameObjectWithTag("molbtooth"))
@@ -109,6 +108,7 @@ public class minigames : MonoBehaviour
 		// screen.
 		if (index < node.Length)
 		{
+			StartCoroutine(writingLORD());
 			if (node[index].clawsm)
 			{
 				clawgame();

@@ -62,10 +62,10 @@ public class molbplayer : MonoBehaviour
         // indicator image.
         if (!sh) {
          GameObject bullet = (GameObject)Instantiate(ballbulletRef);   
-        // The bullet is parented to the mini-game canvas so its localPosition matches the player's
-        // space.
+        // The bullet is parented to the mini-game canvas and placed at the player's world position,
+        // which holds while the player rides a platform.
         bullet.GetComponent<RectTransform>().SetParent(this.canvasforparent.transform);
-        bullet.GetComponent<RectTransform>().localPosition = molbplayerr.GetComponent<RectTransform>().localPosition;
+        bullet.GetComponent<RectTransform>().position = molbplayerr.GetComponent<RectTransform>().position;
         audioSource.PlayOneShot(ballshot);
         sh = true;
         this.image.active = true;

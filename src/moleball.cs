@@ -72,8 +72,10 @@ public class moleball : MonoBehaviour
     }
     void moveballs()
     {
-        ballsource2.Play();
-        molbball.GetComponent<RectTransform>().localPosition = Vector2.MoveTowards(molbball.GetComponent<RectTransform>().localPosition, player.GetComponent<RectTransform>().localPosition, (speed) * Time.deltaTime);
+        if (!ballsource2.isPlaying) ballsource2.Play();
+        // The player's position is taken into the ball's parent space, as the player may ride a
+        // platform.
+        molbball.GetComponent<RectTransform>().localPosition = Vector2.MoveTowards(molbball.GetComponent<RectTransform>().localPosition, molbball.transform.parent.InverseTransformPoint(player.transform.position), (speed) * Time.deltaTime);
     }
 
 }

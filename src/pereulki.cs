@@ -78,7 +78,12 @@ public class pereulki : MonoBehaviour
     private void anim()
     {
         animator.Play("perehodibd");
-        // The animator is disabled again, which reopens interaction in the trigger check.
+        // The animator is disabled again 1 second later, once the closing animation has played,
+        // which reopens interaction in the trigger check.
+        Invoke("off", 1);
+    }
+    private void off()
+    {
         animator.enabled = false;
     } 
 }

@@ -82,10 +82,11 @@ public class rocket : MonoBehaviour
                     angle = Mathf.Atan((y - y1) / (x - x1)) / 3.1415f * 180f;
 
                 }
-                // A 2-degree dead zone stops the rocket wobbling around the target angle.
-                if (Mathf.Abs(angle - current_angle) > 2f)
+                // A 2-degree dead zone stops the rocket wobbling around the target angle; the
+                // difference is wrapped to -180..180 so the rocket turns the short way.
+                if (Mathf.Abs(Mathf.DeltaAngle(current_angle, angle)) > 2f)
                 {
-                    if (current_angle < angle)
+                    if (Mathf.DeltaAngle(current_angle, angle) > 0)
                     {
                         current_angle +=  angular_speed;
 

@@ -16,11 +16,11 @@ public class shieldibarrury : Unit
     public AudioClip dmg;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        // Any trigger stops the running flash so a new hit starts it over.
-        StopAllCoroutines();
         Bullet bullet = collider.GetComponent<Bullet>();
         if (bullet)
         {
+            // A blocked bullet stops the running flash so a new hit starts it over.
+            StopAllCoroutines();
             audioSource.PlayOneShot(block);
             // While the shield is hidden a blocked bullet shows it for 0.25 s and then restarts
             // the shield animation.

@@ -43,12 +43,13 @@ public class smalldialogue : MonoBehaviour
             loaddialogue();
             return;
         };
-        // E during typing cancels the running coroutine before moving on, so two writers never
-        // append into the same Text.
+        // E during typing cancels the running coroutine before moving on or closing, so two
+        // writers never append into the same Text and a hidden panel is not written.
         if (startdialogue && Input.GetKeyDown(KeyCode.E)) {
             // On the last node E hides both panels instead of advancing; currentnode stays put, so
             // Node must hold at least one entry.
             if (currentnode+1 == Node.Length) {
+                StopAllCoroutines();
                 NXPSD.GetComponentInChildren<Text>().text = " ".ToString();
                 MEF.GetComponentInChildren<Text>().text = " ".ToString();
                 NXPSD.active = false;

@@ -92,7 +92,7 @@ namespace UnityEngine
                 invokes.Remove(due);
                 if (due.owner) Call(due.owner, due.name, true);
             }
-            foreach (AsyncOperation op in loads.ToList()) op.Tick();
+            loads.FirstOrDefault()?.Tick();
             for (var d = destroys.FirstOrDefault(x => x.due <= time + 1e-6); d.obj is not null; d = destroys.FirstOrDefault(x => x.due <= time + 1e-6))
             {
                 destroys.Remove(d);
@@ -270,6 +270,7 @@ namespace UnityEngine
     {
         public static void Quit() => Engine.QuitRequested = true;
         public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
+        public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.scenes.Exists(s => s.name == levelName);
     }
 
     public static class Resources
@@ -347,7 +348,8 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine
 {
-    /// <summary>A scene loading over frames: progress rises to 0.9 and holds there until activation is allowed.</summary>
+    /// <summary>A scene loading over frames, one at a time in the order asked: progress rises to 0.9 and holds there
+    /// until activation is allowed, and later loads wait behind it.</summary>
     public class AsyncOperation
     {
         internal int scene;

@@ -143,6 +143,12 @@ namespace UnityEngine
         public static float Cos(float f) => MathF.Cos(f);
         public static float Log10(float f) => MathF.Log10(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        /// <summary>The shortest turn from current to target, in -180..180 degrees.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360f;
+            return d > 180f ? d - 360f : d <= -180f ? d + 360f : d;
+        }
     }
 
     /// <summary>Random numbers; the host seeds them with InitState.</summary>

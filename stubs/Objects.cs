@@ -210,8 +210,9 @@ namespace UnityEngine
         public Vector3 position
         {
             get => parent == null ? localPosition : parent.position + parent.rotation * Mul(parent.lossyScale, localPosition);
-            set => localPosition = parent == null ? value : Div(Quaternion.Inverse(parent.rotation) * (value - parent.position), parent.lossyScale);
+            set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
         }
+        public Vector3 InverseTransformPoint(Vector3 p) => Div(Quaternion.Inverse(rotation) * (p - position), lossyScale);
         public Quaternion rotation
         {
             get => parent == null ? localRotation : parent.rotation * localRotation;

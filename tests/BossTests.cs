@@ -155,6 +155,10 @@ public class BossTests : Host
             new minigamesfolder { heartm = true, hearttime = 1, lordphrases = "ef" },
             new minigamesfolder { heartm = true, hearttime = 1, lordphrases = "gh" },
         };
+        // A second fight, held back until the end, whose only stage is timed.
+        var last = Object.Instantiate(m);
+        (last.enabled, last.LORD, last.laserresp) = (false, Label().gameObject, Obj());
+        last.node = new[] { new minigamesfolder { laserm = true, lasermcount = 1, lordphrases = "i" } };
         Engine.Step(3);
         Assert.Equal("ab", lord.text);
         Assert.True(m.ballresp.activeSelf && !m.heartt.activeSelf);
@@ -181,6 +185,9 @@ public class BossTests : Host
         Until(() => lord.text.StartsWith("g"));
         Assert.Equal(1, Time.time - t0, 2);
         Until(() => "ac".Contains(lord.text[0]));
+        last.enabled = true;
+        Engine.Wait(5);
+        Assert.False(last.laserresp.activeSelf);
     }
 
     [Fact]
@@ -226,6 +233,8 @@ public class BossTests : Host
         p.transform.localPosition = new Vector3(0, -300);
         Engine.Step();
         Assert.Equal(pf.transform, p.transform.parent);
+        Engine.Step(6);
+        Assert.True(Tagged("shot").Last().transform.localPosition.y < -250);
         p.transform.position = Vector3.zero;
         Engine.Step();
         Assert.Equal(cv.transform, p.transform.parent);
@@ -234,7 +243,7 @@ public class BossTests : Host
     [Fact]
     public void MinigameEnemiesFadeMoveAndKillThePlayer()
     {
-        Mini();
+        Mini().transform.SetParent(Ui(50, 300, cv).transform);
         var b = E<moleball>(Ui(300, 0, cv, "molbball"), 10);
         var b2 = E<moleball>(Ui(-300, 0, cv));
         E<ballbullet>(Ui(-300, 0, cv));
@@ -257,7 +266,7 @@ public class BossTests : Host
         Engine.Step(47);
         Assert.Equal(300, b.transform.localPosition.x);
         Engine.Step();
-        Assert.True(b.transform.localPosition.x < 300);
+        Assert.True(b.transform.localPosition.x < 300 && b.transform.localPosition.y == 0);
         Engine.Wait(1);
         Vector3 a = c0.transform.localPosition, a1 = c1.transform.localPosition;
         Assert.True(a.x > -300 && a.y == -300 && a1.y > -300 && a1.x == 300);

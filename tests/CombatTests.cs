@@ -175,6 +175,10 @@ public class CombatTests : Host
         Near(new Vector2(Mathf.Cos(a), Mathf.Sin(a)), d);
         Engine.Step(10);
         Assert.Equal(360 - 14.4f, Z(home), 2);
+        var up = Rocket(-5, -20);
+        (up.directable, up.transform.rotation) = (true, Quaternion.Euler(0, 0, 90));
+        Engine.Step(62);
+        Assert.Equal(91.2f, Z(up), 2);
     }
 
     [Fact]
@@ -202,6 +206,10 @@ public class CombatTests : Host
         p.transform.position = new Vector3(1, 5, 0);
         Engine.Step();
         Assert.Equal(45f, Z(d), 2);
+        Set(t, "current_angle", 90f);
+        p.transform.position = new Vector3(-1, 2, 0);
+        Engine.Step();
+        Assert.Equal(91.2f, Z(t), 2);
     }
 
     [Fact]

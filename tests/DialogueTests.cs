@@ -36,7 +36,7 @@ public class DialogueTests : Host
         Engine.Step(4);
         Assert.True(c.loadpan.activeSelf && c.annotation.activeSelf);
         Assert.Equal(0.9f, c.bar.value);
-        Engine.Tap(KeyCode.Space);
+        Engine.Tap(KeyCode.E);
         Assert.Equal("next", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Time.timeScale);
     }
@@ -74,7 +74,7 @@ public class DialogueTests : Host
         CH_movement h = Hero(5);
         var d = Zone<smalldialogue>();
         d.MEF = L(false); d.NXPSD = L(false); d.ebut = Off(); d.audioSource = A();
-        d.Node = new[] { N("ab"), N("c", true) };
+        d.Node = new[] { N("ab"), N("cd", true) };
         Engine.Step(5);
         Assert.False(d.MEF.activeSelf || d.NXPSD.activeSelf || d.ebut.activeSelf);
         Touch(h);
@@ -83,10 +83,9 @@ public class DialogueTests : Host
         Engine.Step(3);
         Assert.True(d.ebut.activeSelf && T(d.MEF) == "ab");
         Engine.Tap(KeyCode.E);
-        Assert.True(d.NXPSD.activeSelf && !d.MEF.activeSelf);
-        Engine.Step(2);
-        Assert.True(d.ebut.activeSelf && T(d.NXPSD) == "c");
+        Assert.True(d.NXPSD.activeSelf && !d.MEF.activeSelf && T(d.NXPSD) == "c");
         Engine.Tap(KeyCode.E);
+        Engine.Step(3);
         Assert.False(d.MEF.activeSelf || d.NXPSD.activeSelf || d.ebut.activeSelf);
     }
 
@@ -204,6 +203,7 @@ public class DialogueTests : Host
         z.q = New<Image>(); z.e = New<Image>(); z.animator = New<Animator>(); z.audioSource = A();
         z.Node = new[] { N("p0"), N("p1"), N("p2") };
         Touch(h);
+        Engine.Tap(KeyCode.E);
         Engine.Tap(KeyCode.F);
         Assert.True(z.zapiska.activeSelf && T(z.zapiska) == "p0" && z.e.enabled);
         Assert.False(h.enabled || h.GetComponent<Ch_Shooting>().enabled || lv.enabled || z.q.enabled);

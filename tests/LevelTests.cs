@@ -97,6 +97,9 @@ public class LevelTests : Host
         Assert.True(m.brake_light.activeSelf);
         Assert.Equal(20, m.sled1.emission.rateOverDistance);
         Assert.Equal(0, k.speed);
+        t.position = new Vector3(0, 5);
+        Engine.Step();
+        Assert.Equal(-58, o.mashina.sortingOrder);
     }
 
     [Fact]

@@ -87,6 +87,7 @@ public class TriggerTests : Host
         Move(hero, 0);
         Assert.Equal(Prompt, z.text2.GetComponent<Text>().text);
         Engine.Tap(KeyCode.F);
+        Engine.Tap(KeyCode.F);
         Assert.True(z.loadpan.activeSelf);
         FinishLoad(z.annotation, z.bar);
         Assert.Equal("next", SceneManager.GetActiveScene().name);
@@ -139,7 +140,8 @@ public class TriggerTests : Host
         Assert.True(z.terrainin.activeSelf);
         Assert.False(z.terrainout.activeSelf);
         Engine.Wait(2);
-        Assert.Equal("perehodibd", z.animator.lastPlayed);
+        Assert.True(z.animator.enabled && z.animator.lastPlayed == "perehodibd");
+        Engine.Wait(1);
         Assert.False(z.animator.enabled);
     }
 
