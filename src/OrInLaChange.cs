@@ -39,7 +39,7 @@ public class OrInLaChange : MonoBehaviour
             changeOrder(-58);
         }
         else if (y > y2)
-            changeOrder(-12 * 4);
+            changeOrder(-48);
         else if (y > y3)
             changeOrder(-38);
         else if (y > y4)

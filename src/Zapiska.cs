@@ -23,7 +23,7 @@ public class Zapiska : MonoBehaviour
     public GameObject pausemenu;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
         {
-            if ((bool)collider.GetComponent<CH_movement>()) {
+            if (collider.GetComponent<CH_movement>()) {
                 z = true;
                 text2.GetComponent<Text>().text = "Нажмите F для взаимодействия"; };
         }
@@ -32,7 +32,7 @@ public class Zapiska : MonoBehaviour
     /// </summary>
     protected virtual void OnTriggerExit2D(Collider2D collider)
         {
-            if ((bool)collider.GetComponent<CH_movement>()) {
+            if (collider.GetComponent<CH_movement>()) {
                 z = false;
                 zapiska.active = false;
                 text2.GetComponent<Text>().text = ""; };

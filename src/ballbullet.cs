@@ -30,7 +30,6 @@ public class ballbullet : MonoBehaviour
         }
         else if (heart && !ball)
         {
-            heart = heart;
             moveball = true;
         }
         else if (!heart && ball)

@@ -42,8 +42,8 @@ public class matsubadiologue : MonoBehaviour
                 // disables this script so E is ignored afterwards.
                 if (currentnode + 1 == Node.Length)
                 {
-                    NXPSD.GetComponentInChildren<Text>().text = " ".ToString();
-                    MEF.GetComponentInChildren<Text>().text = " ".ToString();
+                    NXPSD.GetComponentInChildren<Text>().text = " ";
+                    MEF.GetComponentInChildren<Text>().text = " ";
                     NXPSD.active = false;
                     MEF.active = false;
                     ebut.SetActive(false);
@@ -91,14 +91,14 @@ public class matsubadiologue : MonoBehaviour
             MEF.active = true;
             NXPSD.active = false;
             StartCoroutine(writingMEF());
-            NXPSD.GetComponentInChildren<Text>().text = " ".ToString();
+            NXPSD.GetComponentInChildren<Text>().text = " ";
         }
         else
         {
             NXPSD.active = true;
             MEF.active = false;
             StartCoroutine(writingNXPSD());
-            MEF.GetComponentInChildren<Text>().text = " ".ToString();
+            MEF.GetComponentInChildren<Text>().text = " ";
         }
     }
     IEnumerator writingNXPSD()

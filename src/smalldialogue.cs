@@ -24,7 +24,7 @@ public class smalldialogue : MonoBehaviour
     /// </summary>
     protected virtual void OnTriggerEnter2D(Collider2D collider)
 {
-    if ((bool)collider.GetComponent<CH_movement>()) {
+    if (collider.GetComponent<CH_movement>()) {
         z = 1;
     };
 }
@@ -50,8 +50,8 @@ public class smalldialogue : MonoBehaviour
             // Node must hold at least one entry.
             if (currentnode+1 == Node.Length) {
                 StopAllCoroutines();
-                NXPSD.GetComponentInChildren<Text>().text = " ".ToString();
-                MEF.GetComponentInChildren<Text>().text = " ".ToString();
+                NXPSD.GetComponentInChildren<Text>().text = " ";
+                MEF.GetComponentInChildren<Text>().text = " ";
                 NXPSD.active = false;
                 MEF.active = false;
                 ebut.SetActive(false);
@@ -69,12 +69,12 @@ public class smalldialogue : MonoBehaviour
             MEF.active = true;
             NXPSD.active = false;
             StartCoroutine(writingMEF());
-            NXPSD.GetComponentInChildren<Text>().text = " ".ToString();
+            NXPSD.GetComponentInChildren<Text>().text = " ";
         } else {
             NXPSD.active = true;
             MEF.active = false;
             StartCoroutine(writingNXPSD());
-            MEF.GetComponentInChildren<Text>().text = " ".ToString();
+            MEF.GetComponentInChildren<Text>().text = " ";
 
         };
             

@@ -21,7 +21,7 @@ public class surrealmonologue : MonoBehaviour
     GameObject tmp;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
 {
-    if ((bool)collider.GetComponent<CH_movement>() && !z) {
+    if (collider.GetComponent<CH_movement>() && !z) {
         canvasforparent.active = true;
         z = true;
         CreateImage();

@@ -14,7 +14,7 @@ public class tooth : MonoBehaviour
     { 
          character = collider.GetComponent<molbplayer>();
         
-        if((bool)character)
+        if(character)
         {
             Destroy(GameObject.FindGameObjectWithTag("minigamemolb"));
             GameObject.FindGameObjectWithTag("death").transform.Find("deathscreen").gameObject.SetActive(true);
