@@ -103,7 +103,7 @@ public class Bullet : MonoBehaviour
     {
         Unit unit = collider.GetComponent<Unit>();
         Bullet_block block = collider.GetComponent<Bullet_block>();
-        Enemy enen = collider.GetComponent<Enemy>();
+        Enemy enemy = collider.GetComponent<Enemy>();
 
         if (block)
         {
@@ -122,7 +122,7 @@ public class Bullet : MonoBehaviour
         }
         // An Enemy is likely also a Unit, so both branches can fire and spawn sparks and blood
         // together.
-        if (enen)
+        if (enemy)
         {
             Instantiate(krov, transform.position, transform.rotation);
             Destroy(gameObject);

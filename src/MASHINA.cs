@@ -329,8 +329,8 @@ public class MASHINA : MonoBehaviour
     /// </summary>
     private void smoke1()
     {
-        var mpain = ps_smoke.main;
-        mpain.startColor = smokeColor1;
+        var main = ps_smoke.main;
+        main.startColor = smokeColor1;
         var em = ps_smoke.emission;
         em.rateOverTime = 40;
     }
@@ -341,8 +341,8 @@ public class MASHINA : MonoBehaviour
     private void smoke2()
     {
         var em = ps_smoke.emission;
-        var mpain = ps_smoke.main;
-        mpain.startColor = smokeColor2;
+        var main = ps_smoke.main;
+        main.startColor = smokeColor2;
         em.rateOverTime = 120;
     }
 

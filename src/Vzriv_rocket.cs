@@ -29,9 +29,9 @@ public class Vzriv_rocket : damage
             {
                 // Impulse direction is normalized, so force is the same at any distance inside the
                 // radius; a body exactly at the centre gets a zero vector.
-                Vector2 a = rb.position - pos;
-                a.Normalize();
-                rb.AddForce(a * force,ForceMode2D.Impulse);
+                Vector2 direction = rb.position - pos;
+                direction.Normalize();
+                rb.AddForce(direction * force,ForceMode2D.Impulse);
 
             }
         }

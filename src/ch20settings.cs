@@ -64,10 +64,10 @@ public class ch20settings : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        AMMO a = collision.GetComponent<AMMO>();
-        if (a) {
+        AMMO ammo = collision.GetComponent<AMMO>();
+        if (ammo) {
             pg.PlayOneShot(opa);
-            a.destr();
+            ammo.destr();
         }
     }
 }

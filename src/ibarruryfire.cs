@@ -11,31 +11,31 @@ public class ibarruryfire : Unit
     public AudioClip audioClip;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        var cha = collider.GetComponent <CH_movement>();
-        var shil = collider.GetComponent <shieldibarrury>();
-        var blocl = collider.GetComponent<Bullet_block>();
-        var BulletL = collider.GetComponent<Bullet>();
+        var hero = collider.GetComponent <CH_movement>();
+        var shield = collider.GetComponent <shieldibarrury>();
+        var block = collider.GetComponent<Bullet_block>();
+        var bullet = collider.GetComponent<Bullet>();
         // The hero check comes first, so the projectile survives hitting him; only the three
         // blockers remove it.
-        if (cha)
+        if (hero)
         {
-            cha.ReceiveDamage();
+            hero.ReceiveDamage();
         }
         else
         {
-            if (BulletL)
+            if (bullet)
             {
                 Destroy(gameObject);
             }
             else
             {
-                if (shil)
+                if (shield)
                 {
                     Destroy(gameObject);
                 }
                 else
                 {
-                    if (blocl)
+                    if (block)
                     {
                         Destroy(gameObject);
                     }

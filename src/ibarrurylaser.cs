@@ -12,28 +12,28 @@ public class ibarrurylaser : Unit
     public AudioClip audioClip;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        var cha = collider.GetComponent<CH_movement>();
-        var bulletl = collider.GetComponent<Bullet>();
-        var shil = collider.GetComponent<shieldibarrury>();
-        var blocl = collider.GetComponent<Bullet_block>();
+        var hero = collider.GetComponent<CH_movement>();
+        var bullet = collider.GetComponent<Bullet>();
+        var shield = collider.GetComponent<shieldibarrury>();
+        var block = collider.GetComponent<Bullet_block>();
         // Each branch returns, so only the first match acts; hitting the hero does not remove the
         // laser.
-        if (cha)
+        if (hero)
         {
-            cha.ReceiveDamage();
+            hero.ReceiveDamage();
             return;
         }
-        if (bulletl)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        if (shil)
+        if (bullet)
         {
             Destroy(gameObject);
             return;
         }
-        if (blocl)
+        if (shield)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        if (block)
         {
             Destroy(gameObject);
         }

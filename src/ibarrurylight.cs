@@ -8,10 +8,10 @@ public class ibarrurylight : Unit
 {
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        var cha = collider.GetComponent<CH_movement>();
-        if (cha)
+        var hero = collider.GetComponent<CH_movement>();
+        if (hero)
         {
-            cha.ReceiveDamage();
+            hero.ReceiveDamage();
         }
     }
     private void Start()

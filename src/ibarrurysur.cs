@@ -18,22 +18,22 @@ public class ibarrurysur : Unit
     public AudioClip sur2;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        var cha = collider.GetComponent<CH_movement>();
-        var bulletl = collider.GetComponent<Bullet>();
-        var shil = collider.GetComponent<shieldibarrury>();
-        var blocl = collider.GetComponent<Bullet_block>();
-        if (cha)
+        var hero = collider.GetComponent<CH_movement>();
+        var bullet = collider.GetComponent<Bullet>();
+        var shield = collider.GetComponent<shieldibarrury>();
+        var block = collider.GetComponent<Bullet_block>();
+        if (hero)
         {
-            cha.ReceiveDamage();
+            hero.ReceiveDamage();
             return;
         }
-        if (bulletl)
+        if (bullet)
         {
             audioSource.PlayOneShot(sur2);
             Destroy(gameObject);
             return;
         }
-        if (shil)
+        if (shield)
         {   
             
             Destroy(gameObject);
@@ -41,7 +41,7 @@ public class ibarrurysur : Unit
         }
         // A bullet block does not remove it; the body turns static so it stops and stays where it
         // hit.
-        if (blocl)
+        if (block)
         {
             audioSource.PlayOneShot(sur2);
             rb.bodyType = RigidbodyType2D.Static;

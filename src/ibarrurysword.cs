@@ -11,8 +11,8 @@ public class ibarrurysword : MonoBehaviour
     private float rotZ;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        var bulletl = collider.GetComponent<Bullet>();
-        if (bulletl)
+        var bullet = collider.GetComponent<Bullet>();
+        if (bullet)
         {
             shield.GetComponent <shieldibarrury>().show = true;
             rb.angularVelocity = 0;

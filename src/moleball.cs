@@ -41,8 +41,8 @@ public class moleball : MonoBehaviour
 
     void Start()
     {
-        GameObject mai = GameObject.FindGameObjectWithTag("molbimage");
-        ballsource = mai.GetComponent<AudioSource>();
+        GameObject canvas = GameObject.FindGameObjectWithTag("molbimage");
+        ballsource = canvas.GetComponent<AudioSource>();
         molbball.GetComponent<Animator>().enabled = false;
         // The Animator stays off until the fade-in finishes.
         StartCoroutine(visible());

@@ -19,22 +19,22 @@ public class pereulki : MonoBehaviour
 
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        var cha = collider.GetComponent<CH_movement>();
+        var hero = collider.GetComponent<CH_movement>();
         // Interaction is offered only while call is hidden and no transition is running; the
         // "Подождите" message shows while call is active.
-        if (cha && !call.active && !animator.enabled)
+        if (hero && !call.active && !animator.enabled)
         {
             z = true;
             text2.GetComponent<Text>().text = "Нажмите F для взаимодействия";
-        } else if (cha && call.active)
+        } else if (hero && call.active)
         {
             text2.GetComponent<Text>().text = "Подождите";
         }
     }
     protected virtual void OnTriggerExit2D(Collider2D collider)
     {
-        var cha = collider.GetComponent<CH_movement>();
-        if (cha)
+        var hero = collider.GetComponent<CH_movement>();
+        if (hero)
         {
             // Leaving the trigger cancels the prompt and the F key.
             z = false;

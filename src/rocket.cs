@@ -141,11 +141,11 @@ public class rocket : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collider)
     {
         Unit unit = collider.GetComponent<Unit>();
-        Bullet_block bulUnit = collider.GetComponent<Bullet_block>();
+        Bullet_block block = collider.GetComponent<Bullet_block>();
         Enemy enemy = collider.GetComponent<Enemy>();
 
         // Bullet_block always destroys the rocket; a Unit does only if it is not the firer.
-        if (bulUnit != null)
+        if (block != null)
         {
             destroyed_rocket();
             Destroy(gameObject);

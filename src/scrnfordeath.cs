@@ -49,13 +49,13 @@ public class scrnfordeath : MonoBehaviour
         next();
     }
 
-    private IEnumerator lordrep(GameObject gg, string v)
+    private IEnumerator lordrep(GameObject target, string text)
     {
-        gg.active = true;
-        gg.GetComponentInChildren<Text>().text = "";
-        foreach (char symbol in v)
+        target.active = true;
+        target.GetComponentInChildren<Text>().text = "";
+        foreach (char symbol in text)
         {
-            gg.GetComponentInChildren<Text>().text += symbol;
+            target.GetComponentInChildren<Text>().text += symbol;
             audioSource.PlayOneShot(audioClip);
             yield return new WaitForSecondsRealtime(0.02f);
         }

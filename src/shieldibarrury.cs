@@ -30,10 +30,10 @@ public class shieldibarrury : Unit
             StartCoroutine(shade());
             }
         }
-        CH_movement a = collider.GetComponent<CH_movement>();
-        if (a && show)
+        CH_movement hero = collider.GetComponent<CH_movement>();
+        if (hero && show)
         {
-            a.ReceiveDamage();
+            hero.ReceiveDamage();
         }
         ibarrurylaser laser = collider.GetComponent<ibarrurylaser>();
         if (laser && show)
