@@ -11,7 +11,7 @@ public class ChangeSceneTrigger : MonoBehaviour
 {
     private GameObject annot;
     public string SceneToGo = "1";
-    bool z = false;
+    bool inZone = false;
     public GameObject loadpan;
     public GameObject annotation;
     /// <summary>
@@ -32,10 +32,10 @@ public class ChangeSceneTrigger : MonoBehaviour
 
         
         // The direct path has no guard, but LoadScene leaves this scene at once.
-        if (z && !WithLoadingScreen && Input.GetKeyDown(KeyCode.F))
+        if (inZone && !WithLoadingScreen && Input.GetKeyDown(KeyCode.F))
         {
             SceneManager.LoadScene(SceneToGo);
-        }else if(z && WithLoadingScreen && Input.GetKeyDown(KeyCode.F) && isAffected == false)
+        }else if(inZone && WithLoadingScreen && Input.GetKeyDown(KeyCode.F) && isAffected == false)
         {
             nextlevel();
             isAffected = true;
@@ -46,7 +46,7 @@ public class ChangeSceneTrigger : MonoBehaviour
     {
         if (collider.GetComponent<CH_movement>())
         {
-            z = true;
+            inZone = true;
             
             annot.GetComponent<Text>().text = "Нажмите F для взаимодействия";
         }
@@ -55,7 +55,7 @@ public class ChangeSceneTrigger : MonoBehaviour
     {
         if (collider.GetComponent<CH_movement>())
         {
-            z = false;
+            inZone = false;
             annot.GetComponent<Text>().text = "";
         }
     }

@@ -80,11 +80,11 @@ public class DIALOG : MonoBehaviour
         // First E while typing shows the whole line at once; a second E goes to the next node.
         if (Input.GetKeyDown(KeyCode.E))
         {
-            // ebut is false only while a line is being typed.
-            if(ebut == false) {
+            // lineDone is false only while a line is being typed.
+            if(lineDone == false) {
                 StopAllCoroutines();
-                ld();
-                ebut = true;
+                showFullLine();
+                lineDone = true;
             }
             else {
                 StopAllCoroutines();
@@ -109,7 +109,7 @@ public class DIALOG : MonoBehaviour
         }
     }
 
-    private void ld()
+    private void showFullLine()
     {
         if (Node[currentnode].MainHero == false)
         {
@@ -124,7 +124,7 @@ public class DIALOG : MonoBehaviour
     }
     void loaddialogue()
     {
-        ebut = false;
+        lineDone = false;
         if (Node[currentnode].MainHero == false)
         {
             StartCoroutine(writingMEF());
@@ -140,7 +140,7 @@ public class DIALOG : MonoBehaviour
     /// <summary>
     /// Starts true; Start sets it false through loaddialogue before any key press.
     /// </summary>
-    bool ebut = true;
+    bool lineDone = true;
     private System.Collections.IEnumerator writingNXPSD()
     {
         NXPSD.GetComponentInChildren<Text>().text = "";
@@ -150,7 +150,7 @@ public class DIALOG : MonoBehaviour
             audioSource.PlayOneShot(nxpsdclip);
             yield return new WaitForSeconds(0.05f);
         }
-        ebut = true;
+        lineDone = true;
     }
     private System.Collections.IEnumerator writingMEF()
     {
@@ -161,7 +161,7 @@ public class DIALOG : MonoBehaviour
             audioSource.PlayOneShot(anotherclip);
             yield return new WaitForSeconds(0.05f);
         }
-        ebut = true;
+        lineDone = true;
     }
 
 }

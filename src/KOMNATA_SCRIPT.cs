@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// First bullet hit darkens the room and swaps the sprite; z keeps it one-shot.
+/// First bullet hit darkens the room and swaps the sprite; hit keeps it one-shot.
 /// </summary>
 public class komnata_script : MonoBehaviour
 {   
@@ -9,7 +9,7 @@ public class komnata_script : MonoBehaviour
     public SpriteRenderer temnota;
     public SpriteRenderer dom;
     public Sprite sprite2;
-    bool z = false;
+    bool hit = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -27,9 +27,9 @@ public class komnata_script : MonoBehaviour
 	Bullet bullet = collider.GetComponent<Bullet>();
 	// попытка получить с коллайдера компонент "пуля"
 
-	if(bullet != null && !z)         // Если хотя бы какая-то пуля попала
+	if(bullet != null && !hit)         // Если хотя бы какая-то пуля попала
 	{
-		z = true;
+		hit = true;
         temno();
         
 	}

@@ -10,10 +10,10 @@ public class Zapiska : MonoBehaviour
     public GameObject zapiska;
     public Image q;
     public Image e;
-    bool z;
+    bool inZone;
     public NodeT[] Node;
     int currentnode;
-    bool zz;
+    bool isOpen;
     public AudioSource audioSource;
     public AudioClip next,prev,entexi;
     public Animator animator;
@@ -24,7 +24,7 @@ public class Zapiska : MonoBehaviour
     protected virtual void OnTriggerEnter2D(Collider2D collider)
         {
             if (collider.GetComponent<CH_movement>()) {
-                z = true;
+                inZone = true;
                 text2.GetComponent<Text>().text = "Нажмите F для взаимодействия"; };
         }
     /// <summary>
@@ -33,7 +33,7 @@ public class Zapiska : MonoBehaviour
     protected virtual void OnTriggerExit2D(Collider2D collider)
         {
             if (collider.GetComponent<CH_movement>()) {
-                z = false;
+                inZone = false;
                 zapiska.active = false;
                 text2.GetComponent<Text>().text = ""; };
         }
@@ -50,20 +50,20 @@ public class Zapiska : MonoBehaviour
     // Update is called once per frame
     void Update()
     {   
-        if (z && Input.GetKeyDown(KeyCode.F) && !zz) {
+        if (inZone && Input.GetKeyDown(KeyCode.F) && !isOpen) {
             ch_s.enabled = false;
             ch_m.enabled = false;
             pausemenu.GetComponent<levels>().enabled = false;
-            zz = true;
+            isOpen = true;
             audioSource.PlayOneShot(entexi);
             changanim("redz");
             zapiska.active = true;
             zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text;
             
 
-        } else if (z && Input.GetKeyDown(KeyCode.F) && zz) {
-            zz = false;
-            z = false;
+        } else if (inZone && Input.GetKeyDown(KeyCode.F) && isOpen) {
+            isOpen = false;
+            inZone = false;
             changanim("extzap");
             audioSource.PlayOneShot(entexi);
             ch_s.enabled = true;
@@ -73,20 +73,20 @@ public class Zapiska : MonoBehaviour
             // its position restored.
             Invoke("ext",0.5f);
         };
-        if (z && zz && Input.GetKeyDown(KeyCode.E) && currentnode<Node.Length -1) {currentnode++;
+        if (inZone && isOpen && Input.GetKeyDown(KeyCode.E) && currentnode<Node.Length -1) {currentnode++;
           audioSource.PlayOneShot(next);
           changanim("eclick");
           zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text;
         }
-        else if (z && zz && Input.GetKeyDown(KeyCode.Q) && currentnode>0) {
+        else if (inZone && isOpen && Input.GetKeyDown(KeyCode.Q) && currentnode>0) {
             currentnode--;
             audioSource.PlayOneShot(prev);
             changanim("qclick");
             zapiska.GetComponentInChildren<Text>().text = Node[currentnode].Text; };
         // Hides Q on the first page and E on the last, showing the other; a single-page note hides
         // only Q.
-        if (z && currentnode==0) {q.enabled = false;e.enabled = true;}
-        else if (z && currentnode == Node.Length -1)  {e.enabled = false;q.enabled = true;}
+        if (inZone && currentnode==0) {q.enabled = false;e.enabled = true;}
+        else if (inZone && currentnode == Node.Length -1)  {e.enabled = false;q.enabled = true;}
         else {e.enabled = true;q.enabled = true;};
         }
     void ext()

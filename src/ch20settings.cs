@@ -54,11 +54,11 @@ public class ch20settings : MonoBehaviour
         jumped = true;
         pg.PlayOneShot(jump);
         // A jump can happen again only after 3 seconds, whether or not the runner has landed.
-        Invoke("j1", 3f);
+        Invoke("allowJump", 3f);
             }
     }
 
-    void j1() {
+    void allowJump() {
         this.jumped = false;
     }
 

@@ -24,11 +24,11 @@ public class debug : MonoBehaviour
         // Each line reads "Name  (index)" so a scene can be typed into the input field by name.
         for (int i = 0; i < n; i++) {
             string s = Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(i));
-            t2 = t2 + s;
-            t2 = t2 + string.Format("  ({0})", i);
-            t2 = t2 + "\n";
+            sceneList = sceneList + s;
+            sceneList = sceneList + string.Format("  ({0})", i);
+            sceneList = sceneList + "\n";
         }
-        sceny.text = t2;
+        sceny.text = sceneList;
         lvl = scene.buildIndex;
 
         // Scale against a reference game size of 960x540.
@@ -49,7 +49,7 @@ public class debug : MonoBehaviour
                 m_widthScale, m_heightScale, sr_w, sr_h, w, h, m_gpuFrameTime, m_cpuFrameTime, lvl, SceneManager.GetActiveScene().name
             );
     }
-    string t2;
+    string sceneList;
     double m_gpuFrameTime;
     double m_cpuFrameTime;
       float h = 540f;
@@ -78,11 +78,11 @@ public class debug : MonoBehaviour
         catch
         {
             input.text = "error";
-            Invoke("t3", 0.7f);
+            Invoke("clearInput", 0.7f);
         }
 
     }
-    private void t3()
+    private void clearInput()
     {
         input.text = "";
     }

@@ -12,7 +12,7 @@ using UnityEngine.SceneManagement;
 public class firstmmet : MonoBehaviour
 {
 
-    private bool z = false;
+    private bool inZone = false;
     public GameObject text2;
     public string nextlvl;
     public GameObject loadpan;
@@ -26,7 +26,7 @@ public class firstmmet : MonoBehaviour
         // the zone stays inert until then.
         if (collider.GetComponent<CH_movement>() && (radio == null))
         {
-            z = true;
+            inZone = true;
             text2.GetComponent<Text>().text = "Нажмите F для взаимодействия";
         }
     }
@@ -34,7 +34,7 @@ public class firstmmet : MonoBehaviour
     {
         if (collider.GetComponent<CH_movement>())
         {
-            z = false;
+            inZone = false;
             text2.GetComponent<Text>().text = "";
         }
     }
@@ -76,9 +76,9 @@ public class firstmmet : MonoBehaviour
     private void Update()
     {
         // Cleared first so a second F press cannot start another load.
-        if (z && Input.GetKeyDown(KeyCode.F))
+        if (inZone && Input.GetKeyDown(KeyCode.F))
         {
-            z = false;
+            inZone = false;
             nextlevel();
         }
     }

@@ -11,16 +11,16 @@ public class laserminigame : MonoBehaviour
 {
     public GameObject laser;
     private molbplayer character;
-    private bool z = false;
+    private bool deadly = false;
     private GameObject player;
     public AudioSource audios;
     public AudioClip clip;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
         character = collider.GetComponent<molbplayer>();
-        // z is true only between the end of the fade-in and the start of the fade-out, so the
+        // deadly is true only between the end of the fade-in and the start of the fade-out, so the
         // laser kills only while fully shown.
-        if (character && z)
+        if (character && deadly)
         {
             GameObject mini_game = GameObject.FindGameObjectWithTag("minigamemolb");
             Destroy(mini_game); 
@@ -67,12 +67,12 @@ public class laserminigame : MonoBehaviour
             laser.GetComponent<Image>().color = color;
             yield return new WaitForSeconds(0.05f);
         }
-        z = true;
+        deadly = true;
     }
     IEnumerator invisible()
     {
         // Turned off before fading so a fading laser never kills.
-        z = false;
+        deadly = false;
         // Alpha drops by 0.05 every 0.01 s, about 20 steps and a fifth of a second.
         for (float i = 1f; i > 0; i-=0.05f)
         {

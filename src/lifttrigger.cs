@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class lifttrigger : MonoBehaviour
 {
     public Animator animator;
-    bool z = false;
+    bool inZone = false;
     public GameObject text2;
     public GameObject pan;
 
@@ -29,7 +29,7 @@ public class lifttrigger : MonoBehaviour
     private void Update()
     {
 
-        if (z == true && Input.GetKeyDown(KeyCode.F))
+        if (inZone == true && Input.GetKeyDown(KeyCode.F))
         {
             pan.SetActive(true);
         }
@@ -40,7 +40,7 @@ public class lifttrigger : MonoBehaviour
         if (collider.GetComponent<CH_movement>())
         {
             animator.Play("open");
-            z = true;
+            inZone = true;
 
             text2.GetComponent<Text>().text = "Нажмите F для взаимодействия";
         }
@@ -50,7 +50,7 @@ public class lifttrigger : MonoBehaviour
         if (collider.GetComponent<CH_movement>())
         {
             animator.Play("close");
-            z = false;
+            inZone = false;
             text2.GetComponent<Text>().text = "";
         }
     }

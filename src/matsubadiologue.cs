@@ -20,7 +20,7 @@ public class matsubadiologue : MonoBehaviour
     public AudioClip unspell;
     public AudioClip mefspell;
     public GameObject ebut;
-    bool action = true;
+    bool typing = true;
     public GameObject player;
 
 
@@ -34,9 +34,9 @@ public class matsubadiologue : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.E))
         {
-            // action is true while a line is still typing; false means the line is complete and E
-            // advances.
-            if (action == false)
+            // typing is true while a line is still being typed; false means the line is complete
+            // and E advances.
+            if (typing == false)
             {
                 // On the last node, E hides both panels, hands control back via cor.last() and
                 // disables this script so E is ignored afterwards.
@@ -62,13 +62,13 @@ public class matsubadiologue : MonoBehaviour
             {
                 // Skip: stop the typing and show the whole line immediately.
                 StopAllCoroutines();
-                ld();
-                action = false;
+                showFullLine();
+                typing = false;
                 ebut.SetActive(true);
             }
         }
     }
-    private void ld()
+    private void showFullLine()
     {
         if (Node[currentnode].MainHero == false)
         {
@@ -83,7 +83,7 @@ public class matsubadiologue : MonoBehaviour
     }
     private void loaddialogue()
     {
-        action = true;
+        typing = true;
         // MainHero picks the speaker panel: false types into MEF, true into NXPSD; the other panel
         // is hidden and blanked.
         if (Node[currentnode].MainHero == false)
@@ -114,7 +114,7 @@ public class matsubadiologue : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
         }
         ebut.SetActive(true);
-        action = false;
+        typing = false;
     }
     IEnumerator writingMEF()
     {
@@ -127,6 +127,6 @@ public class matsubadiologue : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
         }
         ebut.SetActive(true);
-        action = false;
+        typing = false;
     }
 }

@@ -149,9 +149,9 @@ public class minigames : MonoBehaviour
 			lordsource.PlayOneShot(lordshot);
 			yield return new WaitForSeconds(0.02f);
 		}
-		Invoke("activewrite", 3f);
+		Invoke("hideLord", 3f);
 	}
-	private void activewrite()
+	private void hideLord()
 	{
 		LORD.active = false;
 	}

@@ -16,7 +16,7 @@ public class molbplayer : MonoBehaviour
     public Object ballbulletRef;
     private GameObject canvasforparent;
     public GameObject image;
-    private bool sh;
+    private bool reloading;
     private int lives = 1;
     public AudioSource audioSource;
     public AudioClip ballshot;
@@ -58,16 +58,16 @@ public class molbplayer : MonoBehaviour
     }
 
     void shoot() {
-        // The sh flag limits fire to one shot per rate seconds; shootrate clears it and hides the
-        // indicator image.
-        if (!sh) {
+        // The reloading flag limits fire to one shot per rate seconds; shootrate clears it and hides
+        // the indicator image.
+        if (!reloading) {
          GameObject bullet = (GameObject)Instantiate(ballbulletRef);   
         // The bullet is parented to the mini-game canvas and placed at the player's world position,
         // which holds while the player rides a platform.
         bullet.GetComponent<RectTransform>().SetParent(this.canvasforparent.transform);
         bullet.GetComponent<RectTransform>().position = molbplayerr.GetComponent<RectTransform>().position;
         audioSource.PlayOneShot(ballshot);
-        sh = true;
+        reloading = true;
         this.image.active = true;
         Invoke("shootrate",rate);
         }
@@ -75,7 +75,7 @@ public class molbplayer : MonoBehaviour
 
     void shootrate() {
         this.image.active = false;
-        sh = false;
+        reloading = false;
     }
 
     /// <summary>

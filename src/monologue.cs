@@ -11,23 +11,23 @@ public class monologue : MonoBehaviour
 public GameObject NXPSD;
 public NodeT[] Node;
 private int currentnode;
-private bool z;
+private bool running;
 public AudioSource audioSource;
 public AudioClip audioClip;
 
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
         CH_movement character = collider.GetComponent<CH_movement>();
-        // z keeps a second entry from restarting the dialogue while it runs.
-        if (character & !z)
+        // running keeps a second entry from restarting the dialogue while it runs.
+        if (character & !running)
         {
-        z = true;
+        running = true;
         texting();
         }
     }
 
     void texting() {
-        if (z)
+        if (running)
         {
             NXPSD.active = true;
             if (currentnode < Node.Length)
@@ -42,7 +42,7 @@ public AudioClip audioClip;
         else
         { 
         NXPSD.active = false;
-        z = false;
+        running = false;
         Destroy(this.gameObject);
         }
             

@@ -3,11 +3,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// F3 toggles the debug overlay; k is true while the overlay is hidden.
+/// F3 toggles the debug overlay; hidden is true while it is off.
 /// </summary>
 public class otladka : MonoBehaviour
 {
-    private bool k = true;
+    private bool hidden = true;
     public GameObject debug;
     void Start()
     {
@@ -22,14 +22,14 @@ public class otladka : MonoBehaviour
     }
 
     void f3 () {
-        if (!k) 
+        if (!hidden) 
         {
-            k = true;
+            hidden = true;
             this.debug.SetActive(false);
         }
-        else if (k)
+        else if (hidden)
         {
-            k = false;
+            hidden = false;
             this.debug.SetActive(true);
         }
 

@@ -11,7 +11,7 @@ public class pereulki : MonoBehaviour
 {
     public GameObject canvas;
     public Animator animator;
-    private bool z = false;
+    private bool inZone = false;
     public GameObject text2;
     public GameObject call;
     public GameObject terrainin;
@@ -24,7 +24,7 @@ public class pereulki : MonoBehaviour
         // "Подождите" message shows while call is active.
         if (hero && !call.active && !animator.enabled)
         {
-            z = true;
+            inZone = true;
             text2.GetComponent<Text>().text = "Нажмите F для взаимодействия";
         } else if (hero && call.active)
         {
@@ -37,7 +37,7 @@ public class pereulki : MonoBehaviour
         if (hero)
         {
             // Leaving the trigger cancels the prompt and the F key.
-            z = false;
+            inZone = false;
             text2.GetComponent<Text>().text = "";
         }
     }
@@ -49,7 +49,7 @@ public class pereulki : MonoBehaviour
     
     void Update()
     {
-        if (z)
+        if (inZone)
         {
             if (Input.GetKeyDown(KeyCode.F))
             {
@@ -61,7 +61,7 @@ public class pereulki : MonoBehaviour
     private void pereh()
     {
         // Cleared first so a second F press cannot start another transition.
-        z = false;
+        inZone = false;
         animator.enabled = true;
         canvas.SetActive(true);
         animator.Play("perehodiin");

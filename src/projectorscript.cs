@@ -7,8 +7,8 @@ using UnityEngine;
 public class projectorscript : MonoBehaviour
 {   
     UnityEngine.Rendering.Universal.Light2D projectorLight;
-    bool sign = false;
-    bool d = false;
+    bool heroEntered = false;
+    bool spawning = false;
     public GameObject drone;
     private Vector3 droneSpawn;
     // Start is called before the first frame update
@@ -27,7 +27,7 @@ public class projectorscript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (sign)
+        if (heroEntered)
         {
         instdr();
         }
@@ -37,25 +37,25 @@ public class projectorscript : MonoBehaviour
     protected virtual void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.GetComponent<CH_movement>()){
-            sign = true;
+            heroEntered = true;
             
         }
     }
 
     void instdr()
     {
-        // d ensures only one spawn loop starts, though Update calls this every frame.
-        if (!d){
-        d = true;
-        Invoke("inst2",5f);
+        // spawning ensures only one spawn loop starts, though Update calls this every frame.
+        if (!spawning){
+        spawning = true;
+        Invoke("spawnDrone",5f);
         
         }
         
     }
-    void inst2()
+    void spawnDrone()
     {
         Instantiate(drone, droneSpawn, Quaternion.Euler(0, 0, 0));
-        Invoke("inst2",5f);
+        Invoke("spawnDrone",5f);
     }
 
 }

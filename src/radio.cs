@@ -18,18 +18,18 @@ public class radio : MonoBehaviour
     public GameObject MEF;
     public GameObject phone;
     public Animator mefanim;
-    private bool z;
+    private bool running;
     public NodeT[] Node;
     private int currentnode;
 
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
         CH_movement character = collider.GetComponent<CH_movement>();
-        // z keeps the call from starting a second time while it runs.
-        if (character & !z)
+        // running keeps the call from starting a second time while it runs.
+        if (character & !running)
         {
             phone.active = true;
-            z= true;
+            running= true;
             audioSource.PlayOneShot(radiocall);
             Invoke("rad", 5f);
         }
@@ -61,7 +61,7 @@ public class radio : MonoBehaviour
     {
         audioSource.Stop();
         audioSource.PlayOneShot(conection);
-        if (z)
+        if (running)
         {
             phone.active = false;
             MEF.active = true;
@@ -98,7 +98,7 @@ public class radio : MonoBehaviour
     void ext () {
         NXPSD.active = false; 
         MEF.active = false;
-        z = false;
+        running = false;
         // The object is destroyed one more second after the panels close.
         Destroy(this.gameObject, 1f);
     }

@@ -23,17 +23,17 @@ public class scrnfordeath : MonoBehaviour
     {
         // With time stopped, every wait here uses realtime so the screen still animates.
         Time.timeScale = 0f;
-        start2();
+        startScreen();
     }
 
-    private void start2()
+    private void startScreen()
     {
         StartCoroutine(visible(head));
         StartCoroutine(visible(lord));
         // The int overload excludes the max, so index stays inside nodes; nodes must not be empty.
         index = Random.Range(0,nodes.Length); 
         StartCoroutine(lordrep(lord, nodes[index].text));
-        StartCoroutine(nnext());
+        StartCoroutine(delayedNext());
     }
 
     void next() {
@@ -43,7 +43,7 @@ public class scrnfordeath : MonoBehaviour
         StartCoroutine(lordrep(but2, nodes[index].var2));
     }
 
-    private IEnumerator nnext() {
+    private IEnumerator delayedNext() {
         // The answer buttons show 2 real seconds after the line starts typing.
         yield return new WaitForSecondsRealtime(2f);
         next();

@@ -10,7 +10,7 @@ public class smalldialogue : MonoBehaviour
 {
     [SerializeField] public GameObject MEF;
     [SerializeField] public GameObject NXPSD;
-    int z = 0;
+    int entered = 0;
     bool startdialogue;
     public NodeT[] Node;
     int currentnode;
@@ -19,13 +19,13 @@ public class smalldialogue : MonoBehaviour
     public GameObject ebut;
 
     /// <summary>
-    /// Only latches z to 1; the dialogue itself starts on the next Update, so re-entering the
+    /// Only latches entered to 1; the dialogue itself starts on the next Update, so re-entering the
     /// trigger never restarts it.
     /// </summary>
     protected virtual void OnTriggerEnter2D(Collider2D collider)
 {
     if (collider.GetComponent<CH_movement>()) {
-        z = 1;
+        entered = 1;
     };
 }
 
@@ -38,7 +38,7 @@ public class smalldialogue : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!startdialogue && z == 1) {
+        if (!startdialogue && entered == 1) {
             startdialogue = true;
             loaddialogue();
             return;

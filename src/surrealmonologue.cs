@@ -11,7 +11,7 @@ public class surrealmonologue : MonoBehaviour
     public GameObject canvasforparent;
     public Sprite spriteforimage;
     public Font font;
-    bool z;
+    bool started;
     public GameObject NXPSD;
     public Imageparameters[] Node;
     int i=0;
@@ -21,9 +21,9 @@ public class surrealmonologue : MonoBehaviour
     GameObject tmp;
     protected virtual void OnTriggerEnter2D(Collider2D collider)
 {
-    if (collider.GetComponent<CH_movement>() && !z) {
+    if (collider.GetComponent<CH_movement>() && !started) {
         canvasforparent.active = true;
-        z = true;
+        started = true;
         CreateImage();
     };
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class teleport_script : MonoBehaviour
 {   
-    int z;
+    int inZone;
     public  GameObject text2;
     public  GameObject character;
     public  GameObject telepirtTarget;
@@ -14,12 +14,12 @@ public class teleport_script : MonoBehaviour
 
 public float x;
 public float y;
-    int a = 1;
+    int ready = 1;
         protected virtual void OnTriggerEnter2D(Collider2D collider)
         {
             // Only a collider tagged 999 counts as the player here.
             if (collider.tag == "999"){
-                z = 1;
+                inZone = 1;
                 text2.GetComponent<Text>().text = "Press F to interact";
 
             }
@@ -27,7 +27,7 @@ public float y;
         protected virtual void OnTriggerExit2D(Collider2D collider)
         {
             if (collider.tag == "999") {
-                z = 0;
+                inZone = 0;
                 text2.GetComponent<Text>().text = "";
             }
         }
@@ -41,10 +41,10 @@ public float y;
     void Update()
     {
         
-        if ((z == 1) && (Input.GetKeyDown(KeyCode.F)) && (a == 1)) {
+        if ((inZone == 1) && (Input.GetKeyDown(KeyCode.F)) && (ready == 1)) {
             blackscreen();
-            // a blocks another F press until teleport has run.
-            a = 0;
+            // Clearing ready blocks another F press until teleport has run.
+            ready = 0;
             Invoke("teleport",1f);
             
             
@@ -57,7 +57,7 @@ public float y;
     
     void teleport(){
         character.transform.position = telepirtTarget.transform.position;
-            a = 1;
+            ready = 1;
     }
 
 }

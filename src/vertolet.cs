@@ -16,7 +16,7 @@ public class vertolet : MonoBehaviour
     GameObject see1;
 
     int type = 1;
-    bool b = true;
+    bool attackReady = true;
 
 
     /// <summary>
@@ -60,7 +60,7 @@ public class vertolet : MonoBehaviour
 
 
         transform.position = Vector3.MoveTowards(transform.position, transform.position + direction, speed * Time.deltaTime);
-        if (Mathf.Abs(transform.position.x - player.transform.position.x) < 5 && b)
+        if (Mathf.Abs(transform.position.x - player.transform.position.x) < 5 && attackReady)
         {
             see1.SetActive(false);
             if (type == 1)
@@ -71,8 +71,8 @@ public class vertolet : MonoBehaviour
             {
                 instbox();
             }
-            // b makes the attack trigger once per flight; the volley continues by Invoke.
-            b = false;
+            // attackReady makes the attack trigger once per flight; the volley continues by Invoke.
+            attackReady = false;
         }
     }
 
