@@ -11,12 +11,12 @@ public class ballbullet : MonoBehaviour
     public float speed;
     private GameObject heart;
     private GameObject ball;
-    private GameObject playerr;
+    private GameObject player;
     private bool moveball = false;
     private void Start()
     {
         bulletball.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-        playerr = GameObject.FindGameObjectWithTag("molbplayer");
+        player = GameObject.FindGameObjectWithTag("molbplayer");
         heart = GameObject.FindGameObjectWithTag("molbheart");
         ball = GameObject.FindGameObjectWithTag("molbball");
         // With neither a heart nor a ball present there is nothing to chase, so the shot removes
@@ -49,7 +49,7 @@ public class ballbullet : MonoBehaviour
         // Balls no nearer than the heart (or 1000 units with no heart) are never chosen; if none is
         // closer, heart keeps whatever it held before.
         // The player may ride a platform, so its position is taken into the shot's parent space.
-        var playerpos = bulletball.transform.parent.InverseTransformPoint(playerr.transform.position);
+        var playerpos = bulletball.transform.parent.InverseTransformPoint(player.transform.position);
         var mindist = heart ? Vector3.Distance(playerpos, heart.GetComponent<RectTransform>().localPosition) : 1000f;
         foreach (GameObject anyball in balls)
         {

@@ -9,14 +9,14 @@ public class ch20settings : MonoBehaviour
 {
     private Transform box;private bool jumped;
     private Rigidbody2D rigidbody1;
-    private AudioSource pg;
+    private AudioSource audioSource;
     public float speed = 5f;
     public AudioClip jump;
     public AudioClip opa;
     void Start()
     {
         rigidbody1 = GetComponent<Rigidbody2D>();
-        pg = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
     }
     void Update()
     {
@@ -52,7 +52,7 @@ public class ch20settings : MonoBehaviour
     if (!jumped) {
     rigidbody1.AddForce(transform.up * 200, ForceMode2D.Impulse);
         jumped = true;
-        pg.PlayOneShot(jump);
+        audioSource.PlayOneShot(jump);
         // A jump can happen again only after 3 seconds, whether or not the runner has landed.
         Invoke("allowJump", 3f);
             }
@@ -66,7 +66,7 @@ public class ch20settings : MonoBehaviour
     {
         AMMO ammo = collision.GetComponent<AMMO>();
         if (ammo) {
-            pg.PlayOneShot(opa);
+            audioSource.PlayOneShot(opa);
             ammo.destr();
         }
     }

@@ -36,7 +36,7 @@ public class rocket : MonoBehaviour
 
     private Vector3 pointer;
     public GameObject SEE;
-    GameObject see1;
+    GameObject marker;
 
 
     public Vector3 Direction2{set{direction2 = value;}}
@@ -50,7 +50,7 @@ public class rocket : MonoBehaviour
         character = GameObject.FindGameObjectWithTag("Player");
         Invoke("Stage2", 1.2f);
 
-        see1 = Instantiate(SEE, transform.position,Quaternion.Euler(0,0,0));
+        marker = Instantiate(SEE, transform.position,Quaternion.Euler(0,0,0));
 
     }
 
@@ -122,7 +122,7 @@ public class rocket : MonoBehaviour
         pointer = Camera.main.ScreenToWorldPoint(pointer);
         pointer.z = 0;
         // Off-screen marker kept 70 pixels inside the screen edges.
-        see1.transform.position = pointer;
+        marker.transform.position = pointer;
 
     }
 
@@ -132,7 +132,7 @@ public class rocket : MonoBehaviour
     }
 
     void destroyed_rocket(){
-        Destroy(see1);
+        Destroy(marker);
         Instantiate(vzriv, transform.position, Quaternion.Euler(0, 0, 0)); 
         
 
@@ -159,6 +159,6 @@ public class rocket : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        Destroy(see1);
+        Destroy(marker);
     }
 }

@@ -9,11 +9,11 @@ public class vertolet : MonoBehaviour
     Transform player;
     Bullet bullet;
     GameObject box;
-    AudioSource pg;
+    AudioSource audioSource;
     public AudioClip shot;
     private Vector3 pointer;
     public GameObject SEE;
-    GameObject see1;
+    GameObject marker;
 
     int type = 1;
     bool attackReady = true;
@@ -31,9 +31,9 @@ public class vertolet : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player").transform;
         bullet = Resources.Load<Bullet>("Bullet");
         box = Resources.Load<GameObject>("BOX");
-        pg = GetComponent<AudioSource>();  
-        see1 = Instantiate(SEE, transform.position,Quaternion.Euler(0,0,0));
-        see1.transform.SetParent(transform);
+        audioSource = GetComponent<AudioSource>();  
+        marker = Instantiate(SEE, transform.position,Quaternion.Euler(0,0,0));
+        marker.transform.SetParent(transform);
 
 
     }
@@ -53,7 +53,7 @@ public class vertolet : MonoBehaviour
         pointer.y = Mathf.Clamp(pointer.y, 70, Screen.height - 70);
         pointer = Camera.main.ScreenToWorldPoint(pointer);
         pointer.z = 0;
-        see1.transform.position = pointer;
+        marker.transform.position = pointer;
 
 
 
@@ -62,7 +62,7 @@ public class vertolet : MonoBehaviour
         transform.position = Vector3.MoveTowards(transform.position, transform.position + direction, speed * Time.deltaTime);
         if (Mathf.Abs(transform.position.x - player.transform.position.x) < 5 && attackReady)
         {
-            see1.SetActive(false);
+            marker.SetActive(false);
             if (type == 1)
             {
                 instbullet();
@@ -80,7 +80,7 @@ public class vertolet : MonoBehaviour
     {
         if (bullets > 0)
         {
-            pg.PlayOneShot(shot); 
+            audioSource.PlayOneShot(shot); 
             Bullet newbullet = Instantiate(bullet, transform.position, Quaternion.Euler(0, 0, -20) * transform.rotation);
             newbullet.Direction = newbullet.transform.right * 1.0f;
             newbullet.Parent = gameObject;
